@@ -1,5 +1,3 @@
-using DG.Tweening;
-using TinyMessenger;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -31,6 +31,9 @@ public class SettingsButtonController : MonoBehaviour
         {
             GameManager.Instance.AudioManager.SetMuteMusic(false);
         });
+
+        m_SoundButton.Init();
+        m_MusicButton.Init();
     }
 
     private void OnDestroy()
