@@ -3,6 +3,7 @@ using UnityEngine;
 public class CharacterRenderTextureHandler : MonoBehaviour
 {
     [SerializeField] private Camera m_CharacterCamera;
+    private RenderTexture _renderTexture;
 
     void Start()
     {
@@ -14,5 +15,12 @@ public class CharacterRenderTextureHandler : MonoBehaviour
         img.texture = rt;
         
         m_CharacterCamera.targetTexture = rt;
+        _renderTexture = rt;
+    }
+
+    void OnDestroy()
+    {
+        // Frees the texture made at Start, which nothing else releases.
+        _renderTexture.Release();
     }
 }

@@ -26,9 +26,10 @@ public class OpenURLPlatformBased : MonoBehaviour
 
     private void OnButtonClicked()
     {
-        // The key goes through I2 Localization, so the link follows the current language. An empty
-        // translation opens nothing.
-        var url = LocalizationManager.GetTranslation(urlLocaKeyAndroid);
+        // The platform's key goes through I2 Localization, so the link follows the current
+        // language. An empty translation opens nothing.
+        var key = Application.platform == RuntimePlatform.IPhonePlayer ? urlLocaKeyIOS : urlLocaKeyAndroid;
+        var url = LocalizationManager.GetTranslation(key);
         if (!string.IsNullOrEmpty(url))
         {
             Application.OpenURL(url);

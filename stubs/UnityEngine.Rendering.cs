@@ -71,6 +71,8 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
         }
+
+        public void Release() => Console.WriteLine($"[render] a {width}x{height} texture is released");
     }
 
     public class Material : Object { }

@@ -404,8 +404,13 @@ namespace UnityEngine
         public static int height => 720;
     }
 
+    public enum RuntimePlatform { Android, IPhonePlayer }
+
     public static class Application
     {
+        // The device's platform, as the host sets it.
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+
         // The device's browser: prints the address.
         public static void OpenURL(string url) => Console.WriteLine("[url] " + url);
     }

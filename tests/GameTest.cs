@@ -23,6 +23,7 @@ public abstract class GameTest
     {
         Console.SetOut(_output);
         PlayerPrefs.UseFile(Path.GetTempFileName());
+        Application.platform = RuntimePlatform.Android;
     }
 
     protected void Load(string scene)

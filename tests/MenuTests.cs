@@ -126,7 +126,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void LinkOpensTheCurrentLanguagesUrlAndNothingForAnEmptyOne()
+    public void LinkOpensTheCurrentLanguagesUrlForThePlatformAndNothingForAnEmptyOne()
     {
         Load("Menu");
         Do("click Link");
@@ -134,5 +134,8 @@ public class MenuTests : GameTest
         Find<OpenURLPlatformBased>().urlLocaKeyAndroid = "url_unknown";
         Do("click Link");
         Assert.DoesNotContain(Printed(), line => line.StartsWith("[url]"));
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Do("click Link");
+        Assert.Contains("[url] https://example.com/de/privacy", Printed());
     }
 }
