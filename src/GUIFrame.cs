@@ -69,9 +69,8 @@ public class GUIFrame : MonoBehaviour
 	        // Zero offsets make the rect match its anchors exactly, so with stretch anchors it
 	        // fills the parent area.
 	        RectTransform canvasGroupRt = CanvasGroup.GetComponent<RectTransform>();
-	        var minMax = Vector2.zero;
-	        CanvasGroup.GetComponent<RectTransform>().offsetMin = minMax;
-	        canvasGroupRt.offsetMax = minMax;
+	        canvasGroupRt.offsetMin = Vector2.zero;
+	        canvasGroupRt.offsetMax = Vector2.zero;
 	    }
 	    else
 	    {
