@@ -129,8 +129,8 @@ public class AudioManager : Singleton<AudioManager>
 		m_IsPlayingSFX = false;
 		
 		// A missing key reads as 0, so sound and music start unmuted. 1 means muted.
-		SetMuteSFX(PlayerPrefs.GetInt("settings_sound") == 1 ? true : false);
-		SetMuteMusic(PlayerPrefs.GetInt("settings_music") == 1 ? true : false);
+		SetMuteSFX(PlayerPrefs.GetInt("settings_sound") == 1);
+		SetMuteMusic(PlayerPrefs.GetInt("settings_music") == 1);
 		
 		// Dictionary.Add throws on a duplicate key, so this setup must run only once per instance.
 		m_MusicDictionary.Add (Music.Background, m_Background);
