@@ -21,9 +21,9 @@ public class ChestController : MonoBehaviour
     private void OnFingerTap(Lean.Touch.LeanFinger finger)
     {
         var ray = Camera.main.ScreenPointToRay(finger.ScreenPosition);
-        var hitColliders = Physics2D.GetRayIntersection(ray, Mathf.Infinity);
+        var hit = Physics2D.GetRayIntersection(ray, Mathf.Infinity);
 
-        if (hitColliders.collider != null && hitColliders.collider.gameObject.layer == LayerMask.NameToLayer("Chest") && !EventSystem.current.IsPointerOverGameObject())
+        if (hit.collider != null && hit.collider.gameObject.layer == LayerMask.NameToLayer("Chest") && !EventSystem.current.IsPointerOverGameObject())
         {
             ChangeChestState(!_IsChestOpen);
 
