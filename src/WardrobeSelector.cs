@@ -54,11 +54,9 @@ public class WardrobeSelector : MonoBehaviour
     {
         m_Selection.Clear();
         m_Character = character;
-        var itemsToLock = new List<Costumes>(selection);
-
         var newItems = new List<string>();
 
-        for (int i = 0; i < itemsToLock.Count; i++)
+        for (int i = 0; i < selection.Count; i++)
         {
             newItems.Add(DressUpController.GenerateCostumeString(character.m_Character, m_Slot, selection[i]));
         }
